@@ -94,7 +94,7 @@ public class UpgradeManager : MonoBehaviour {
         GetComponent<PlayerController>().oxygenMax = 100 + Mathf.RoundToInt(100 * PlayerPrefs.GetInt("foodLvl"));
         GetComponent<PlayerController>().energyMax = 100 + Mathf.RoundToInt(100 * PlayerPrefs.GetInt("agilityLvl"));
         // Skill_0_lvl 5 and Horn 1 give (1 + 0.5) * (1 + 1) = 3.
-        GetComponent<PlayerController>().dmg_multiplier = (1f + PlayerPrefs.GetInt("Skill_0_lvl") / 10f) * (1 + PlayerPrefs.GetInt("Horn", 0));
+        GetComponent<PlayerController>().dmg_multiplier = (1f + PlayerPrefs.GetInt("Skill_0_lvl") / 10f) * (1 + PlayerPrefs.GetInt("horn", 0));
 
         PlayerPrefs.SetInt("skillHeal", skillHeal);
         PlayerPrefs.SetInt("skillSwipe", skillSwipe);

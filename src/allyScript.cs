@@ -1,0 +1,14 @@
+using UnityEngine;
+
+/// <summary>
+/// Sits on an ally's animal. Its speed is multiplied by speedFactor: 0.5 in water, 1 out of it.
+/// </summary>
+public class allyScript : MonoBehaviour {
+
+    public float speedFactor = 1f;
+
+    public void InWaterUpdate(float factor)
+    {
+        speedFactor = factor;
+    }
+}
