@@ -78,6 +78,10 @@ public class WaterExtrusion : MonoBehaviour {
             }
             // The entry height is used as the surface until the raycast updates it.
             yPos = transform.position.y;
+            if (currentCoroutine != null)
+            {
+                StopCoroutine(currentCoroutine);
+            }
             currentCoroutine = StartCoroutine(CheckWaterLevel());
         }
     }
@@ -132,10 +136,12 @@ public class WaterExtrusion : MonoBehaviour {
         do
         {
             RaycastHit raycast;
-            // Casts from 2 units above, 3 units down, hitting only layer 4. On a miss, raycast
-            // stays default, so yPos becomes 0.
-            Physics.Raycast(transform.position + Vector3.up * 2f, Vector3.down, out raycast, 3f, 1 << 4);
-            yPos = raycast.point.y;
+            // Casts from 2 units above, 3 units down, hitting only layer 4. On a miss, yPos keeps
+            // the last surface height.
+            if (Physics.Raycast(transform.position + Vector3.up * 2f, Vector3.down, out raycast, 3f, 1 << 4))
+            {
+                yPos = raycast.point.y;
+            }
             // Samples every 0.2 s. The loop never ends by itself and stops only through
             // StopCoroutine or when the object is disabled.
             yield return new WaitForSeconds(0.2f);

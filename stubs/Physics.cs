@@ -69,7 +69,8 @@ namespace UnityEngine
         public static Vector3 gravity = new Vector3(0, -9.81f, 0);
 
         /// <summary>
-        /// Hits the nearest active BoxCollider on a layer of the mask within maxDistance along a unit direction.
+        /// Hits the nearest active BoxCollider on a layer of the mask within maxDistance along a unit direction;
+        /// a box the ray starts inside is not hit.
         /// </summary>
         public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance, int layerMask)
         {
@@ -80,7 +81,7 @@ namespace UnityEngine
                 BoxCollider box = o.GetComponent<BoxCollider>();
                 if (box == null) { continue; }
                 Vector3 centre = o.transform.position + box.center;
-                float near = 0, far = maxDistance;
+                float near = float.NegativeInfinity, far = maxDistance;
                 for (int i = 0; i < 3; i++)
                 {
                     float low = centre[i] - box.size[i] / 2 - origin[i], high = centre[i] + box.size[i] / 2 - origin[i];
@@ -91,7 +92,7 @@ namespace UnityEngine
                         far = Math.Min(far, Math.Max(low / direction[i], high / direction[i]));
                     }
                 }
-                if (near <= far && near < nearest)
+                if (near >= 0 && near <= far && near < nearest)
                 {
                     nearest = near;
                     hitInfo.point = origin + direction * near;

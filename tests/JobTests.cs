@@ -146,8 +146,8 @@ public class JobTests
         probe.SendMessage("OnTriggerStay", water);
         // Half a unit under the surface pushes by 1.5 times gravity, from rest.
         Assert.Equal(9.81f * 1.5f * Physics.step, probe.transform.parent.GetComponent<Rigidbody>().velocity.y, 4);
-        // Where the raycast misses, the surface reads 0 from the next sample, 0.2 s on.
-        probe.transform.parent.position = new Vector3(0, 5, 0);
+        // Where the water drops by one, the surface reads 0 from the next sample, 0.2 s on.
+        s.water.transform.position = new Vector3(0, -5, 0);
         for (int i = 0; i < 9; i++) { SceneManager.RunFrame(); }
         Assert.Equal(1f, extrusion.yPos);
         SceneManager.RunFrame();
