@@ -89,10 +89,10 @@ public class UpgradeManager : MonoBehaviour {
 
         // Each level adds 100 to the max. For example, health level 3 gives 100 + 300 = 400. The
         // key is read back right after it is set, so the new level is used.
-        GetComponent<PlayerController>().healthMax = 100 + Mathf.RoundToInt(100 * PlayerPrefs.GetInt("healthLvl"));
-        GetComponent<PlayerController>().rageMax = 100 + Mathf.RoundToInt(100 * PlayerPrefs.GetInt("waterLvl"));
-        GetComponent<PlayerController>().oxygenMax = 100 + Mathf.RoundToInt(100 * PlayerPrefs.GetInt("foodLvl"));
-        GetComponent<PlayerController>().energyMax = 100 + Mathf.RoundToInt(100 * PlayerPrefs.GetInt("agilityLvl"));
+        GetComponent<PlayerController>().healthMax = 100 + 100 * PlayerPrefs.GetInt("healthLvl");
+        GetComponent<PlayerController>().rageMax = 100 + 100 * PlayerPrefs.GetInt("waterLvl");
+        GetComponent<PlayerController>().oxygenMax = 100 + 100 * PlayerPrefs.GetInt("foodLvl");
+        GetComponent<PlayerController>().energyMax = 100 + 100 * PlayerPrefs.GetInt("agilityLvl");
         // Skill_0_lvl 5 and Horn 1 give (1 + 0.5) * (1 + 1) = 3.
         GetComponent<PlayerController>().dmg_multiplier = (1f + PlayerPrefs.GetInt("Skill_0_lvl") / 10f) * (1 + PlayerPrefs.GetInt("horn", 0));
 

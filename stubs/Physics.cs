@@ -23,11 +23,6 @@ namespace UnityEngine
         public override string ToString() => $"RGBA({r:0.000}, {g:0.000}, {b:0.000}, {a:0.000})";
     }
 
-    public static class Mathf
-    {
-        public static int RoundToInt(float f) => (int)Math.Round(f);
-    }
-
     public class Texture : Object { }
     public class Sprite : Object { }
 
