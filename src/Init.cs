@@ -14,7 +14,7 @@ public class Init : MonoBehaviour {
 		foreach (GameObject prefab in this.prefs) {
 			
 			// Unity appends "(Clone)" to copies, so the name is reset below.
-			GameObject pref = (GameObject)Instantiate(prefab);
+			GameObject pref = Instantiate(prefab);
 			
 			// fix name
 			pref.name = prefab.name;

@@ -14,9 +14,9 @@ namespace UnityEngine
         public string name { get; set; }
 
         // Copies a GameObject with its components' fields; the copy wakes at once if a scene is loaded.
-        public static Object Instantiate(Object original)
+        public static T Instantiate<T>(T original) where T : Object
         {
-            GameObject source = (GameObject)original;
+            GameObject source = original as GameObject;
             GameObject copy = new GameObject(source.name + "(Clone)") { tag = source.tag, layer = source.layer };
             copy.transform.position = source.transform.position;
             foreach (Component component in source.components.Where(c => !(c is Transform)))
@@ -27,7 +27,7 @@ namespace UnityEngine
             }
             copy.activeSelf = source.activeSelf;
             SceneManager.Wake(copy);
-            return copy;
+            return copy as T;
         }
     }
 
